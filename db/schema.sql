@@ -1,0 +1,58 @@
+CREATE DATABASE IF NOT EXISTS medical_manage DEFAULT CHARACTER SET utf8mb4;
+CREATE USER IF NOT EXISTS 'medical'@'localhost' IDENTIFIED BY 'medical';
+GRANT ALL PRIVILEGES ON medical_manage.* TO 'medical'@'localhost';
+USE medical_manage;
+
+CREATE TABLE IF NOT EXISTS online_bizinfo (
+  id CHAR(32) PRIMARY KEY,
+  biz_no VARCHAR(64) NOT NULL UNIQUE,
+  mbiz_no VARCHAR(64),
+  card_no VARCHAR(64),
+  pay_amount DECIMAL(10,2),
+  status INT NOT NULL,
+  create_time DATETIME DEFAULT CURRENT_TIMESTAMP
+);
+CREATE TABLE IF NOT EXISTS medical_record_note (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  biz_no VARCHAR(64) NOT NULL UNIQUE,
+  card_no VARCHAR(64),
+  pay_amount DECIMAL(10,2),
+  create_time DATETIME DEFAULT CURRENT_TIMESTAMP
+);
+CREATE TABLE IF NOT EXISTS mobile_citycare_log (
+  biz_no VARCHAR(64) PRIMARY KEY,
+  mbiz_no VARCHAR(64),
+  create_time DATETIME DEFAULT CURRENT_TIMESTAMP
+);
+CREATE TABLE IF NOT EXISTS integral_info (
+  card_no VARCHAR(64) PRIMARY KEY,
+  integral INT NOT NULL
+);
+CREATE TABLE IF NOT EXISTS epidemiology (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  id_card_no VARCHAR(18) NOT NULL,
+  travel_history VARCHAR(1000),
+  create_time DATETIME DEFAULT CURRENT_TIMESTAMP
+);
+CREATE TABLE IF NOT EXISTS questionnaire (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  title VARCHAR(200) NOT NULL
+);
+CREATE TABLE IF NOT EXISTS answer_record (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  questionnaire_id INT NOT NULL,
+  answer VARCHAR(1000),
+  create_time DATETIME DEFAULT CURRENT_TIMESTAMP
+);
+CREATE TABLE IF NOT EXISTS guide (
+  id INT PRIMARY KEY,
+  parent_id INT NOT NULL,
+  name VARCHAR(100) NOT NULL,
+  value VARCHAR(64) NOT NULL
+);
+CREATE TABLE IF NOT EXISTS dictionary (
+  type VARCHAR(32),
+  code VARCHAR(32),
+  name VARCHAR(100) NOT NULL,
+  PRIMARY KEY (type, code)
+);
