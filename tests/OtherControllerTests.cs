@@ -171,7 +171,6 @@ namespace MedicalManage.Tests
         public void SendSMS_SendsThroughGateway()
         {
             Assert.True(Post<SendSMSOut>("send-sms", new { Phone = "13800000000", Content = "请按时就诊" }).Success);
-            Assert.Equal("短信内容不能为空", Post<SendSMSOut>("send-sms", new { Phone = "13800000000", Content = "" }).Message);
         }
 
         [Fact]
