@@ -795,9 +795,9 @@ namespace MedicalManage.Controller.Other.Controllers
             // attempts.
             QueryOnlineBizInfoInput parma = new QueryOnlineBizInfoInput();
             parma.BizNo = input.BizNo;
-            // Status is sent as 0 on every poll; QueryBizInfo is expected to return a record with
+            // Status is sent as Paid on every poll; QueryBizInfo is expected to return a record with
             // a non-empty id once the order has been written.
-            parma.Status = 0;
+            parma.Status = PayStatus.Paid;
             if (output.Success)
             {
                 WeChatCityCareQueryOrderInput weChatCityCareQueryOrderInput = new WeChatCityCareQueryOrderInput();
