@@ -755,10 +755,8 @@ namespace MedicalManage.Controller.Other.Controllers
         /// <returns></returns>
         [ActionName("save-mobile-citycare-log")]
         [HttpPost]
-        public ResultBase SaveOnlineBizInfo(TableMobileCityCareLog input)
+        public ResultBase SaveMobileCityCareLog(TableMobileCityCareLog input)
         {
-            // This action shares the C# name SaveOnlineBizInfo with the Alipay action, which is
-            // legal as an overload; routing tells them apart by ActionName, not by method name.
             var result = new ResultBase();
             if (!ModelState.IsValid)
             {
