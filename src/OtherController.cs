@@ -691,7 +691,7 @@ namespace MedicalManage.Controller.Other.Controllers
         /// <returns></returns>
         [ActionName("query-pact-list")]
         [HttpPost]
-        public BaseList<ContractCodeInfo> GetPackList()
+        public BaseList<ContractCodeInfo> GetPactList()
         {
             var result = new BaseList<ContractCodeInfo>();
             if (!ModelState.IsValid)
@@ -700,7 +700,7 @@ namespace MedicalManage.Controller.Other.Controllers
             }
             else
             {
-                result = hospital_XXXX.GetPackList();
+                result = hospital_XXXX.GetPactList();
             }
             return result;
         }

@@ -252,7 +252,7 @@ namespace MedicalManage.Service
             return Dictionary<MaritalStatusInfo>("marital_status");
         }
 
-        public BaseList<ContractCodeInfo> GetPackList()
+        public BaseList<ContractCodeInfo> GetPactList()
         {
             return Dictionary<ContractCodeInfo>("pact");
         }

@@ -92,7 +92,7 @@ namespace MedicalManage.Interface.IService.Base
         BaseList<CountryInfo> GetCountryList();
         BaseList<NationalitylInfo> GetNationalitylList();
         BaseList<MaritalStatusInfo> GetMaritalStatusList();
-        BaseList<ContractCodeInfo> GetPackList();
+        BaseList<ContractCodeInfo> GetPactList();
         BaseList<WardInfo> GetWardList();
         BaseList<AreaInfo> GetAreaList();
         #endregion
